@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.ComponentModel;
+using FillBlank.Model;
 
 namespace FillBlank
 {

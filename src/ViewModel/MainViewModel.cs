@@ -3,7 +3,7 @@ using FillBlank.MessageInfrastructure;
 using FillBlank.Model;
 using FillBlank.Singleton;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
