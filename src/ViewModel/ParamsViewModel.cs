@@ -156,14 +156,17 @@ namespace FillBlank.ViewModel
 		/// </summary>
 		private void DeleteSubjectName(SubjectName obj)
 		{
-			if (this.SubjectNameObj.Id != 0)
+			// The list clears its selection, and with it SubjectNameObj, once the selected name is
+			// removed, so the name is kept here for the message.
+			SubjectName subjectNameObj = this.SubjectNameObj;
+			if (subjectNameObj.Id != 0)
 			{
-				this._serviceProxy.DeleteSubjectName(this.SubjectNameObj);
+				this._serviceProxy.DeleteSubjectName(subjectNameObj);
 			}
 			// Removal from the list and the delete message happen even when nothing was stored (Id
 			// 0). MainViewModel then drops grades with that NameId.
-			this.SubjectNames.Remove(this.SubjectNameObj);
-			this.SendDeletedSubjectName(this.SubjectNameObj);
+			this.SubjectNames.Remove(subjectNameObj);
+			this.SendDeletedSubjectName(subjectNameObj);
 		}
 
 		private void SendAddSubjectName(SubjectName spl)
@@ -201,8 +204,9 @@ namespace FillBlank.ViewModel
 
 		private bool CanDeleteSubjectName(SubjectName obj)
 		{
-			// Enabled only for a stored name (Id other than 0). The parameter is not used.
-			return this.SubjectNameObj.Id != 0;
+			// Enabled only for a stored name (Id other than 0), none while nothing is selected. The
+			// parameter is not used.
+			return this.SubjectNameObj != null && this.SubjectNameObj.Id != 0;
 		}
 
 		public string Caption
