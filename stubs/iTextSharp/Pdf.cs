@@ -159,6 +159,9 @@ namespace iTextSharp.text.pdf
             return item == null ? null : new Item(item);
         }
 
+        /// <summary>
+        /// A null value leaves the field empty; the port underneath refuses null.
+        /// </summary>
         public bool SetField(string name, string value) => Inner.SetField(name, value ?? "");
 
         public bool SetFieldProperty(string field, string name, object value, int[] inst) =>
