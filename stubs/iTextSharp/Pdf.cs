@@ -233,10 +233,12 @@ namespace iTextSharp.text.pdf
     public class PdfStamper
     {
         internal readonly L.PdfStamper Inner;
+        private readonly Stream _os;
 
         public PdfStamper(PdfReader reader, Stream os)
         {
             Inner = new L.PdfStamper(reader.Inner, os);
+            _os = os;
         }
 
         public AcroFields AcroFields => new AcroFields(Inner.AcroFields);
@@ -253,7 +255,12 @@ namespace iTextSharp.text.pdf
         public PdfImportedPage GetImportedPage(PdfReader reader, int pageNumber) =>
             new PdfImportedPage(Inner.GetImportedPage(reader.Inner, pageNumber));
 
-        public void Close() => Inner.Close();
+        // iTextSharp 5 closes the output stream with the stamper; the port leaves it open.
+        public void Close()
+        {
+            Inner.Close();
+            _os.Dispose();
+        }
     }
 
     public class PdfWriter
@@ -265,8 +272,11 @@ namespace iTextSharp.text.pdf
             Inner = inner;
         }
 
-        public static PdfWriter GetInstance(Document document, Stream os) =>
-            new PdfWriter(L.PdfWriter.GetInstance(document.Inner, os));
+        public static PdfWriter GetInstance(Document document, Stream os)
+        {
+            document.Output = os;
+            return new PdfWriter(L.PdfWriter.GetInstance(document.Inner, os));
+        }
 
         public PdfContentByte DirectContent => new PdfContentByte(Inner.DirectContent);
 

@@ -29,9 +29,16 @@ namespace iTextSharp.text
     public class Document
     {
         internal readonly L.Document Inner = new L.Document();
+        internal System.IO.Stream Output;
 
         public void Open() => Inner.Open();
-        public void Close() => Inner.Close();
+
+        // As in iTextSharp 5, closing the document also closes the stream its PdfWriter was given.
+        public void Close()
+        {
+            Inner.Close();
+            Output?.Dispose();
+        }
         public bool NewPage() => Inner.NewPage();
         public bool SetPageSize(Rectangle pageSize) => Inner.SetPageSize(pageSize.Inner);
     }
