@@ -547,7 +547,7 @@ namespace FillBlank.ViewModel
 							// and show the new name.
 							this.ChangSubjectName = true;
 						}
-					}, () => this.SubjectNameObj != null, false);
+					}, () => this.SubjectNameObj != null && this.SubjectNameObj.Id != 0, false);
 				}
 				return this._UpdateSubjectNameCommand;
 			}
