@@ -39,6 +39,7 @@ namespace iTextSharp.text
             Inner.Close();
             Output?.Dispose();
         }
+
         public bool NewPage() => Inner.NewPage();
         public bool SetPageSize(Rectangle pageSize) => Inner.SetPageSize(pageSize.Inner);
     }
