@@ -28,7 +28,11 @@ namespace FillBlank.Model
         {
             ObservableCollection<Attestat> _attestats = new ObservableCollection<Attestat>();
             // Loading all grades first lets EF fix them up into each attestat's SubjectGrades
-            // while the attestats are enumerated.
+            // while the attestats are enumerated. Grades whose rows are gone (a subject name
+            // deleted through another context) are detached first, so they leave those lists.
+            List<int> storedIds = context.SubjectGrades.Select(g => g.Id).ToList();
+            foreach (SubjectGrade grd in context.SubjectGrades.Local.Where(g => g.Id != 0 && !storedIds.Contains(g.Id)).ToList())
+                context.Entry(grd).State = EntityState.Detached;
             context.SubjectGrades.Load();
             foreach (Attestat att in context.Attestats)
             {
@@ -121,7 +125,9 @@ namespace FillBlank.Model
         public int DeleteSubjectName(SubjectName spl)
         {
             // The subject's grades are deleted first. Nothing in the schema cascades from
-            // SubjectNames.
+            // SubjectNames. Those this context tracks go through it, so they leave their attestats.
+            context.SubjectGrades.RemoveRange(context.SubjectGrades.Local.Where(g => g.NameId == spl.Id).ToList());
+            context.SaveChanges();
             string _command = "DELETE FROM SubjectGrades  WHERE NameId = " + spl.Id.ToString();
             context.Database.ExecuteSqlCommand(_command);
             context.SaveChanges();

@@ -164,11 +164,18 @@ namespace FillBlank.Tests
         {
             int id;
             int[] subjects;
+            using (var main = new DataService())
             using (var service = new DataService())
             {
                 subjects = CreateSubjects(service, "Черчение", "Астрономия");
-                id = service.CreateAttestat(NewAttestat("Морозова Анна", subjects, 13, 12));
+                var saved = NewAttestat("Морозова Анна", subjects, 13, 12);
+                id = service.CreateAttestat(saved);
+                main.GetAttestats();
                 service.DeleteSubjectName(service.GetSubjectNames().Single(s => s.Id == subjects[0]));
+
+                // The service that deleted and one that had the grades loaded keep the rest alone.
+                Assert.Equal(new[] { subjects[1] }, saved.SubjectGrades.Select(g => g.NameId));
+                Assert.Equal(new[] { subjects[1] }, main.GetAttestats().Single(a => a.Id == id).SubjectGrades.Select(g => g.NameId));
             }
 
             using (var service = new DataService())
