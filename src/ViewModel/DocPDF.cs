@@ -767,6 +767,9 @@ namespace FillBlank.ViewModel
 
                     stamper.GetUnderContent(sheet).AddTemplate(page, 0, 0);
                 }
+                stamper.Close();
+                readerpicture.Close();
+                readerdocument.Close();
                 return memoryStream.ToArray();
             }
         }
