@@ -187,6 +187,7 @@ namespace FillBlank.ViewModel
                     Encoding.Default.GetBytes(s)));
                 stringBuilder.Append(s);
             }
+            pdfReader.Close();
 
             return stringBuilder.ToString();
         }
@@ -211,6 +212,7 @@ namespace FillBlank.ViewModel
                     new LocationTextExtractionStrategy(), filters);
                 stringBuilder.AppendLine(PdfTextExtractor.GetTextFromPage(pdfReader, page, strategy));
             }
+            pdfReader.Close();
 
             return stringBuilder.ToString();
         }
