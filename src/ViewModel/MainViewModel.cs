@@ -200,10 +200,13 @@ namespace FillBlank.ViewModel
 				{
 					this._Proxy.UpdateAttestat(dpl);
 				}
-				// The form always resets after a save, so the saved record is left in Attestats
-				// and Dipl becomes a new blank copy.
-				this.NewAttestat();
-				base.RaisePropertyChanged("Dipl");
+				// The form resets once the record is stored, so the saved record is left in
+				// Attestats and Dipl becomes a new blank copy. A record not created stays in the form.
+				if (dpl.Id != 0)
+				{
+					this.NewAttestat();
+					base.RaisePropertyChanged("Dipl");
+				}
 			}
 		}
 
