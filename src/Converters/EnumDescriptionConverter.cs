@@ -12,8 +12,8 @@ namespace FillBlank.Converters
     public class EnumDescriptionConverter : IValueConverter
     {
         /// <summary>
-        /// Holds the last value passed to Convert. ConvertBack returns it and ignores its own
-        /// input, so each binding needs its own converter instance.
+        /// Holds the last value passed to Convert. ConvertBack returns it only for text that is no
+        /// MarkType's description, so each binding needs its own converter instance.
         /// </summary>
         private int _selectedIndex;
         private string GetEnumDescription(Enum enumObj)
@@ -76,6 +76,9 @@ namespace FillBlank.Converters
         }
        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
        {
+           foreach (MarkType mark in Enum.GetValues(typeof(MarkType)))
+               if (GetEnumDescription(mark) == value?.ToString())
+                   return mark;
            return (MarkType)_selectedIndex;
        }
     }
