@@ -39,6 +39,8 @@ namespace FillBlank.Dialogs
         public void ShowDialog(ViewModelBase viewModel, String title)
         {
             // Registration has to happen before ShowDialog, which blocks until the dialog closes.
+            // The earlier one is dropped first, so GetOper runs once per message.
+            Messenger.Default.Unregister<String>(this, GetOper);
             Messenger.Default.Register<String>(this, GetOper);
             dialog = new DialogView() { DataContext = viewModel };
             // Requires a main window. The owner keeps the dialog above it.
