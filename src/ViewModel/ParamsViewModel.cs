@@ -77,9 +77,8 @@ namespace FillBlank.ViewModel
 			}
 			set
 			{
-				// No change notification is raised, so clearing this in code does not update the
-				// text box.
 				this._NewSubjectNameString = value;
+				base.RaisePropertyChanged("NewSubjectNameString");
 			}
 		}
 
@@ -135,14 +134,14 @@ namespace FillBlank.ViewModel
 			};
 			SubjectName subjectNameObj = this.SubjectNameObj;
 			subjectNameObj.Id = this.Proxy.CreateSubjectName(subjectNameObj);
-			// CreateSubjectName returns 0 on failure, and then the name is not listed. The add
-			// message below is sent in either case.
+			// CreateSubjectName returns 0 on failure, and then the name is neither listed nor
+			// sent.
 			if (subjectNameObj.Id != 0)
 			{
 				this.SubjectNames.Add(this.SubjectNameObj);
+				this.SendAddSubjectName(this.SubjectNameObj);
 			}
 			this.NewSubjectNameString = null;
-			this.SendAddSubjectName(this.SubjectNameObj);
 		}
 
 		private bool CanAddSubjectName()
