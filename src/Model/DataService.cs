@@ -28,12 +28,11 @@ namespace FillBlank.Model
         {
             ObservableCollection<Attestat> _attestats = new ObservableCollection<Attestat>();
             // Loading all grades first lets EF fix them up into each attestat's SubjectGrades
-            // while the attestats are enumerated. Grades whose rows are gone (a subject name
-            // deleted through another context) are detached first, so they leave those lists.
-            List<int> storedIds = context.SubjectGrades.Select(g => g.Id).ToList();
-            foreach (SubjectGrade grd in context.SubjectGrades.Local.Where(g => g.Id != 0 && !storedIds.Contains(g.Id)).ToList())
+            // while the attestats are enumerated. Stored grades that the load no longer finds (a
+            // subject name deleted through another context) are detached, so they leave those lists.
+            List<SubjectGrade> storedGrades = context.SubjectGrades.ToList();
+            foreach (SubjectGrade grd in context.SubjectGrades.Local.Except(storedGrades).Where(g => g.Id != 0).ToList())
                 context.Entry(grd).State = EntityState.Detached;
-            context.SubjectGrades.Load();
             foreach (Attestat att in context.Attestats)
             {
                 // Reverses each grade list in place. For [a,b,c] the moves give [c,a,b], then
