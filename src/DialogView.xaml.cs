@@ -21,7 +21,7 @@ namespace FillBlank
             InitializeComponent();
             // Every string message reaches this window; only "MainDialogClose" closes it, and any
             // other text is ignored.
-            Messenger.Default.Register<string>(this, new System.Action<string>(GetOper));
+            Messenger.Default.Register<string>(this, GetOper);
         }
     }
 }

@@ -36,19 +36,19 @@ namespace FillBlank.ViewModel
 			// This send runs only when a proxy was passed in. It goes out before this instance
 			// registers any receivers.
 			this.SendCollectionSubjectName();
-			this.ReadAllCommand = new RelayCommand(new Action(this.GetAttestats), false);
-			this.SaveCommand = new RelayCommand<Attestat>(new Action<Attestat>(this.SaveAttestat), new Func<Attestat, bool>(this.CanSaveAttestat), false);
-			this.DeleteCommand = new RelayCommand<Attestat>(new Action<Attestat>(this.DeleteAttestat), new Func<Attestat, bool>(this.CanDeleteAttestat), false);
-			this.DeleteGradeCommand = new RelayCommand(new Action(this.DeleteGrade), false);
-			this.NewCommand = new RelayCommand(new Action(this.NewAttestat), new Func<bool>(this.CanNewAttestat), false);
-			this.SearchCommand = new RelayCommand(new Action(this.SearchAttestat), false);
-			this.HelpCommand = new RelayCommand(new Action(this.Help), false);
-			this.ParamsCommand = new RelayCommand(new Action(this.Params), false);
-			this.PrintCommand = new RelayCommand(new Action(this.Print), false);
-			this.CheckCommand = new RelayCommand(new Action(this.Check), false);
-			this.SendAttestatCommand = new RelayCommand<Attestat>(new Action<Attestat>(this.SendAttestat), false);
-			this.SendServiceCommand = new RelayCommand(new Action(this.SendService), false);
-			this.TabSelectionChangedCommand = new RelayCommand<object>(new Action<object>(this.SetCurrentTab), false);
+			this.ReadAllCommand = new RelayCommand(this.GetAttestats);
+			this.SaveCommand = new RelayCommand<Attestat>(this.SaveAttestat, this.CanSaveAttestat);
+			this.DeleteCommand = new RelayCommand<Attestat>(this.DeleteAttestat, this.CanDeleteAttestat);
+			this.DeleteGradeCommand = new RelayCommand(this.DeleteGrade);
+			this.NewCommand = new RelayCommand(this.NewAttestat, this.CanNewAttestat);
+			this.SearchCommand = new RelayCommand(this.SearchAttestat);
+			this.HelpCommand = new RelayCommand(this.Help);
+			this.ParamsCommand = new RelayCommand(this.Params);
+			this.PrintCommand = new RelayCommand(this.Print);
+			this.CheckCommand = new RelayCommand(this.Check);
+			this.SendAttestatCommand = new RelayCommand<Attestat>(this.SendAttestat);
+			this.SendServiceCommand = new RelayCommand(this.SendService);
+			this.TabSelectionChangedCommand = new RelayCommand<object>(this.SetCurrentTab);
 			// The receivers are registered on Messenger.Default with this as recipient. They stay
 			// active for as long as the messenger holds this instance.
 			this.ReceiveAttestat();
@@ -268,7 +268,7 @@ namespace FillBlank.ViewModel
 					// The received record replaces Dipl itself, so later edits change that same
 					// instance.
 					this.Dipl = dpl.MesComAttestat;
-				}, false);
+				});
 			}
 		}
 
@@ -436,7 +436,7 @@ namespace FillBlank.ViewModel
 						}
 					}
 				}
-			}, false);
+			});
 		}
 
 		private bool Chang { get; set; }
@@ -486,7 +486,7 @@ namespace FillBlank.ViewModel
 						});
 					}
 				}
-			}, false);
+			});
 		}
 
 		public RelayCommand ReadAllCommand { get; set; }

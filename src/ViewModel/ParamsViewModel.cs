@@ -5,7 +5,6 @@ using FillBlank.Singleton;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
@@ -33,13 +32,10 @@ namespace FillBlank.ViewModel
 			// registered here, so this is the proxy in use.
 			this.Proxy = this.grdn.GetProxy;
 			this.NewSubjectName();
-			this.OK = new RelayCommand(delegate
-			{
-				this.OkExecute();
-			}, new Func<bool>(this.CanOkExecute), false);
-			this.AddSubjectNameCommand = new RelayCommand(new Action(this.AddSubjectName), new Func<bool>(this.CanAddSubjectName), false);
-			this.DeleteSubjectNameCommand = new RelayCommand<SubjectName>(new Action<SubjectName>(this.DeleteSubjectName), new Func<SubjectName, bool>(this.CanDeleteSubjectName), false);
-			this.SendSubjectNameCommand = new RelayCommand<SubjectName>(new Action<SubjectName>(this.SendSubjectName), false);
+			this.OK = new RelayCommand(this.OkExecute, this.CanOkExecute);
+			this.AddSubjectNameCommand = new RelayCommand(this.AddSubjectName, this.CanAddSubjectName);
+			this.DeleteSubjectNameCommand = new RelayCommand<SubjectName>(this.DeleteSubjectName, this.CanDeleteSubjectName);
+			this.SendSubjectNameCommand = new RelayCommand<SubjectName>(this.SendSubjectName);
 			this.ReceiveSubjectName();
 		}
 
@@ -447,7 +443,7 @@ namespace FillBlank.ViewModel
 			Messenger.Default.Register<DialogMessageCommunicator>(this, delegate(DialogMessageCommunicator dpl)
 			{
 				this.Proxy = dpl.MesComIDataService;
-			}, false);
+			});
 		}
 
 		private void ReceiveSubjectName()
@@ -457,7 +453,7 @@ namespace FillBlank.ViewModel
 				Messenger.Default.Register<SubjectNameMessageCommunicator>(this, delegate(SubjectNameMessageCommunicator spl)
 				{
 					this.SubjectNameObj = spl.MesComSubjectName;
-				}, false);
+				});
 			}
 		}
 
@@ -546,7 +542,7 @@ namespace FillBlank.ViewModel
 							// and show the new name.
 							this.ChangSubjectName = true;
 						}
-					}, () => this.SubjectNameObj != null && this.SubjectNameObj.Id != 0, false);
+					}, () => this.SubjectNameObj != null && this.SubjectNameObj.Id != 0);
 				}
 				return this._UpdateSubjectNameCommand;
 			}
