@@ -12,7 +12,7 @@ namespace FillBlank
     public partial class BlankView : UserControl
     {
         //Ссылка на синглтон предметов
-        SubjectNameSingleton grdn;
+        SubjectNameSingleton subjectNameSingleton;
         /// <summary>
         /// Each handler replaces the grid's ItemsSource with a fresh list from the singleton, so
         /// the grid reflects the current subjects after any add, rename or delete.
@@ -20,17 +20,17 @@ namespace FillBlank
         private void ReceiveAddSubjectName()
         {
            Messenger.Default.Register<MessageInfrastructure.AddSubjectNameMessageCommunicator>
-               (this, (spl) => dgr_SubjectName.ItemsSource = grdn.GetSubjectNames());
+               (this, (spl) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
         }
         private void ReceiveChangeSubjectName()
         {
             Messenger.Default.Register<MessageInfrastructure.ChangeSubjectNameMessageCommunicator>
-                (this, (spl) => dgr_SubjectName.ItemsSource = grdn.GetSubjectNames());
+                (this, (spl) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
         }
         private void ReceiveDeleteSubjectName()
         {
             Messenger.Default.Register<MessageInfrastructure.DeleteSubjectNameMessageCommunicator>
-                (this, (col) => dgr_SubjectName.ItemsSource = grdn.GetSubjectNames());
+                (this, (col) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
         }
         /// <summary>
         /// Registration happens after the first fill, so the grid shows the subject list even
@@ -41,8 +41,8 @@ namespace FillBlank
             InitializeComponent();
             // The singleton must be taken before the grid is filled or any message handler runs,
             // since all of them read from it.
-            grdn = SubjectNameSingleton.Instance();
-            dgr_SubjectName.ItemsSource = grdn.GetSubjectNames();
+            subjectNameSingleton = SubjectNameSingleton.Instance();
+            dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames();
 
             ReceiveAddSubjectName();
             ReceiveDeleteSubjectName();

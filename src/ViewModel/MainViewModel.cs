@@ -21,11 +21,11 @@ namespace FillBlank.ViewModel
 	/// </summary>
 	public sealed class MainViewModel : ViewModelBase
 	{
-		public MainViewModel(IDataService servPxy)
+		public MainViewModel(IDataService dataService)
 		{
-			this._Proxy = servPxy;
-			this.grdn = SubjectNameSingleton.Instance();
-			this.MainSubjectNames = this.grdn.GetSubjectNames();
+			this._Proxy = dataService;
+			this.subjectNameSingleton = SubjectNameSingleton.Instance();
+			this.MainSubjectNames = this.subjectNameSingleton.GetSubjectNames();
 			this.Attestats = new ObservableCollection<Attestat>();
 			this.Dipl = new Attestat();
 			// The two dates and the year are set on a blank record and carried into each following
@@ -517,7 +517,7 @@ namespace FillBlank.ViewModel
 
 		private int _CurrentTab;
 
-		private SubjectNameSingleton grdn;
+		private SubjectNameSingleton subjectNameSingleton;
 
 		private IDataService _Proxy;
 

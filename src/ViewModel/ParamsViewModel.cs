@@ -26,11 +26,11 @@ namespace FillBlank.ViewModel
 			this.TTFnames.Add(new FontFamily("Courier New"));
 			// Setting false only stores the flag; no message is sent until it becomes true.
 			this.ChangSubjectName = false;
-			this.grdn = SubjectNameSingleton.Instance();
-			this.SubjectNames = this.grdn.GetSubjectNames();
+			this.subjectNameSingleton = SubjectNameSingleton.Instance();
+			this.SubjectNames = this.subjectNameSingleton.GetSubjectNames();
 			// Uses the singleton's proxy. The DialogMessageCommunicator receiver is never
 			// registered here, so this is the proxy in use.
-			this.Proxy = this.grdn.GetProxy;
+			this.Proxy = this.subjectNameSingleton.GetProxy;
 			this.NewSubjectName();
 			this.OK = new RelayCommand(this.OkExecute, this.CanOkExecute);
 			this.AddSubjectNameCommand = new RelayCommand(this.AddSubjectName, this.CanAddSubjectName);
@@ -473,7 +473,7 @@ namespace FillBlank.ViewModel
 		{
 			using (new WpfWaitCursor())
 			{
-				this.SubjectNames = this.grdn.GetSubjectNames();
+				this.SubjectNames = this.subjectNameSingleton.GetSubjectNames();
 			}
 		}
 
@@ -550,7 +550,7 @@ namespace FillBlank.ViewModel
 
 		private readonly ISettingsModel _settings = SettingsModelBuilder.GetNewSettings();
 
-		private SubjectNameSingleton grdn;
+		private SubjectNameSingleton subjectNameSingleton;
 
 		private ObservableCollection<SubjectName> _SubjectNames;
 
