@@ -20,17 +20,17 @@ namespace FillBlank
         private void ReceiveAddSubjectName()
         {
            Messenger.Default.Register<MessageInfrastructure.AddSubjectNameMessageCommunicator>
-               (this, (spl) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
+               (this, (message) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
         }
         private void ReceiveChangeSubjectName()
         {
             Messenger.Default.Register<MessageInfrastructure.ChangeSubjectNameMessageCommunicator>
-                (this, (spl) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
+                (this, (message) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
         }
         private void ReceiveDeleteSubjectName()
         {
             Messenger.Default.Register<MessageInfrastructure.DeleteSubjectNameMessageCommunicator>
-                (this, (col) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
+                (this, (message) => dgr_SubjectName.ItemsSource = subjectNameSingleton.GetSubjectNames());
         }
         /// <summary>
         /// Registration happens after the first fill, so the grid shows the subject list even

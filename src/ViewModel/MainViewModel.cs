@@ -263,11 +263,11 @@ namespace FillBlank.ViewModel
 			// takes place.
 			if (this.Dipl != null)
 			{
-				Messenger.Default.Register<AttestatMessageCommunicator>(this, delegate(AttestatMessageCommunicator dpl)
+				Messenger.Default.Register<AttestatMessageCommunicator>(this, delegate(AttestatMessageCommunicator message)
 				{
 					// The received record replaces Dipl itself, so later edits change that same
 					// instance.
-					this.Dipl = dpl.MesComAttestat;
+					this.Dipl = message.MesComAttestat;
 				});
 			}
 		}
@@ -387,11 +387,11 @@ namespace FillBlank.ViewModel
 
 		private void ReceiveDeleteSubjectName()
 		{
-			Messenger.Default.Register<DeleteSubjectNameMessageCommunicator>(this, delegate(DeleteSubjectNameMessageCommunicator spl)
+			Messenger.Default.Register<DeleteSubjectNameMessageCommunicator>(this, delegate(DeleteSubjectNameMessageCommunicator message)
 			{
 				// Rebuilds Dipl with every grade for the deleted subject's NameId removed.
 				// Assigning a new instance makes bindings on Dipl refresh.
-				int id = spl.MesComSubjectName.Id;
+				int id = message.MesComSubjectName.Id;
 				if (this.Dipl != null)
 				{
 					this.Chang = true;
@@ -445,7 +445,7 @@ namespace FillBlank.ViewModel
 		{
 			// Same rebuild as for a deleted subject, but every grade is kept. The replacement only
 			// forces the view to re-read the renamed subject names.
-			Messenger.Default.Register<ChangeSubjectNameMessageCommunicator>(this, delegate(ChangeSubjectNameMessageCommunicator spl)
+			Messenger.Default.Register<ChangeSubjectNameMessageCommunicator>(this, delegate(ChangeSubjectNameMessageCommunicator message)
 			{
 				if (this.Dipl != null)
 				{

@@ -440,9 +440,9 @@ namespace FillBlank.ViewModel
 
 		private void ReceiveDataService()
 		{
-			Messenger.Default.Register<DialogMessageCommunicator>(this, delegate(DialogMessageCommunicator dpl)
+			Messenger.Default.Register<DialogMessageCommunicator>(this, delegate(DialogMessageCommunicator message)
 			{
-				this.Proxy = dpl.MesComIDataService;
+				this.Proxy = message.MesComIDataService;
 			});
 		}
 
@@ -450,9 +450,9 @@ namespace FillBlank.ViewModel
 		{
 			if (this.SubjectNameObj != null)
 			{
-				Messenger.Default.Register<SubjectNameMessageCommunicator>(this, delegate(SubjectNameMessageCommunicator spl)
+				Messenger.Default.Register<SubjectNameMessageCommunicator>(this, delegate(SubjectNameMessageCommunicator message)
 				{
-					this.SubjectNameObj = spl.MesComSubjectName;
+					this.SubjectNameObj = message.MesComSubjectName;
 				});
 			}
 		}
