@@ -82,36 +82,30 @@ namespace FillBlank.ViewModel
 		/// </summary>
 		private void NewAttestat()
 		{
-			DateTime d = this.Dipl.D1;
-			string d2 = this.Dipl.D3;
-			string d3 = this.Dipl.D5;
-			string d4 = this.Dipl.D7;
-			DateTime f = this.Dipl.F6;
-			string f2 = this.Dipl.F1;
 			// The grades are copied into a list first because Dipl is replaced below.
-			List<SubjectGrade> list = new List<SubjectGrade>();
-			foreach (SubjectGrade item in this.Dipl.SubjectGrades)
+			List<SubjectGrade> grades = new List<SubjectGrade>();
+			foreach (SubjectGrade grade in this.Dipl.SubjectGrades)
 			{
-				list.Add(item);
+				grades.Add(grade);
 			}
 			this.Dipl = new Attestat
 			{
-				D1 = d,
-				D3 = d2,
-				D5 = d3,
-				D7 = d4,
-				F1 = f2,
-				F6 = f
+				D1 = this.Dipl.D1,
+				D3 = this.Dipl.D3,
+				D5 = this.Dipl.D5,
+				D7 = this.Dipl.D7,
+				F1 = this.Dipl.F1,
+				F6 = this.Dipl.F6
 			};
-			foreach (SubjectGrade item2 in list)
+			foreach (SubjectGrade grade in grades)
 			{
 				// Fresh grades with Id 0 are built so they are inserted with the new record rather
 				// than shared with the old one.
 				this.Dipl.SubjectGrades.Add(new SubjectGrade
 				{
 					Id = 0,
-					NameId = item2.NameId,
-					MarkId = item2.MarkId
+					NameId = grade.NameId,
+					MarkId = grade.MarkId
 				});
 			}
 		}
@@ -395,43 +389,34 @@ namespace FillBlank.ViewModel
 				if (this.Dipl != null)
 				{
 					this.Chang = true;
-					int id2 = this.Dipl.Id;
-					DateTime d = this.Dipl.D1;
-					string d2 = this.Dipl.D2;
-					string d3 = this.Dipl.D3;
-					string d4 = this.Dipl.D5;
-					string d5 = this.Dipl.D7;
-					string f = this.Dipl.F1;
-					string f2 = this.Dipl.F4;
-					DateTime f3 = this.Dipl.F6;
-					List<SubjectGrade> list = new List<SubjectGrade>();
-					foreach (SubjectGrade item in this.Dipl.SubjectGrades)
+					List<SubjectGrade> grades = new List<SubjectGrade>();
+					foreach (SubjectGrade grade in this.Dipl.SubjectGrades)
 					{
-						list.Add(item);
+						grades.Add(grade);
 					}
 					// Id is kept so that a later save updates the stored record. The grades are
 					// recreated with Id 0.
 					Attestat attestat = this.Dipl = new Attestat
 					{
-						Id = id2,
-						D1 = d,
-						D2 = d2,
-						D3 = d3,
-						D5 = d4,
-						D7 = d5,
-						F1 = f,
-						F4 = f2,
-						F6 = f3
+						Id = this.Dipl.Id,
+						D1 = this.Dipl.D1,
+						D2 = this.Dipl.D2,
+						D3 = this.Dipl.D3,
+						D5 = this.Dipl.D5,
+						D7 = this.Dipl.D7,
+						F1 = this.Dipl.F1,
+						F4 = this.Dipl.F4,
+						F6 = this.Dipl.F6
 					};
-					foreach (SubjectGrade item2 in list)
+					foreach (SubjectGrade grade in grades)
 					{
-						if (item2.NameId != id)
+						if (grade.NameId != id)
 						{
 							attestat.SubjectGrades.Add(new SubjectGrade
 							{
 								Id = 0,
-								NameId = item2.NameId,
-								MarkId = item2.MarkId
+								NameId = grade.NameId,
+								MarkId = grade.MarkId
 							});
 						}
 					}
@@ -450,39 +435,30 @@ namespace FillBlank.ViewModel
 				if (this.Dipl != null)
 				{
 					this.Chang = true;
-					int id = this.Dipl.Id;
-					DateTime d = this.Dipl.D1;
-					string d2 = this.Dipl.D2;
-					string d3 = this.Dipl.D3;
-					string d4 = this.Dipl.D5;
-					string d5 = this.Dipl.D7;
-					string f = this.Dipl.F1;
-					string f2 = this.Dipl.F4;
-					DateTime f3 = this.Dipl.F6;
-					List<SubjectGrade> list = new List<SubjectGrade>();
-					foreach (SubjectGrade item in this.Dipl.SubjectGrades)
+					List<SubjectGrade> grades = new List<SubjectGrade>();
+					foreach (SubjectGrade grade in this.Dipl.SubjectGrades)
 					{
-						list.Add(item);
+						grades.Add(grade);
 					}
 					Attestat attestat = this.Dipl = new Attestat
 					{
-						Id = id,
-						D1 = d,
-						D2 = d2,
-						D3 = d3,
-						D5 = d4,
-						D7 = d5,
-						F1 = f,
-						F4 = f2,
-						F6 = f3
+						Id = this.Dipl.Id,
+						D1 = this.Dipl.D1,
+						D2 = this.Dipl.D2,
+						D3 = this.Dipl.D3,
+						D5 = this.Dipl.D5,
+						D7 = this.Dipl.D7,
+						F1 = this.Dipl.F1,
+						F4 = this.Dipl.F4,
+						F6 = this.Dipl.F6
 					};
-					foreach (SubjectGrade item2 in list)
+					foreach (SubjectGrade grade in grades)
 					{
 						attestat.SubjectGrades.Add(new SubjectGrade
 						{
 							Id = 0,
-							NameId = item2.NameId,
-							MarkId = item2.MarkId
+							NameId = grade.NameId,
+							MarkId = grade.MarkId
 						});
 					}
 				}
