@@ -388,7 +388,7 @@ namespace FillBlank.ViewModel
 				int id = message.MesComSubjectName.Id;
 				if (this.Dipl != null)
 				{
-					this.Chang = true;
+					this.SubjectNameChanged = true;
 					List<SubjectGrade> grades = new List<SubjectGrade>();
 					foreach (SubjectGrade grade in this.Dipl.SubjectGrades)
 					{
@@ -424,7 +424,7 @@ namespace FillBlank.ViewModel
 			});
 		}
 
-		private bool Chang { get; set; }
+		private bool SubjectNameChanged { get; set; }
 
 		private void ReceiveChangeSubjectName()
 		{
@@ -434,7 +434,7 @@ namespace FillBlank.ViewModel
 			{
 				if (this.Dipl != null)
 				{
-					this.Chang = true;
+					this.SubjectNameChanged = true;
 					List<SubjectGrade> grades = new List<SubjectGrade>();
 					foreach (SubjectGrade grade in this.Dipl.SubjectGrades)
 					{

@@ -25,7 +25,7 @@ namespace FillBlank.ViewModel
 			this.TTFnames.Add(new FontFamily("Arial"));
 			this.TTFnames.Add(new FontFamily("Courier New"));
 			// Setting false only stores the flag; no message is sent until it becomes true.
-			this.ChangSubjectName = false;
+			this.SubjectNameChanged = false;
 			this.subjectNameSingleton = SubjectNameSingleton.Instance();
 			this.SubjectNames = this.subjectNameSingleton.GetSubjectNames();
 			// Uses the singleton's proxy. The DialogMessageCommunicator receiver is never
@@ -128,11 +128,10 @@ namespace FillBlank.ViewModel
 				Id = 0,
 				Name = this.NewSubjectNameString
 			};
-			SubjectName subjectNameObj = this.SubjectNameObj;
-			subjectNameObj.Id = this.Proxy.CreateSubjectName(subjectNameObj);
+			this.SubjectNameObj.Id = this.Proxy.CreateSubjectName(this.SubjectNameObj);
 			// CreateSubjectName returns 0 on failure, and then the name is neither listed nor
 			// sent.
-			if (subjectNameObj.Id != 0)
+			if (this.SubjectNameObj.Id != 0)
 			{
 				this.SubjectNames.Add(this.SubjectNameObj);
 				this.SendAddSubjectName(this.SubjectNameObj);
@@ -490,18 +489,18 @@ namespace FillBlank.ViewModel
 			}
 		}
 
-		private bool ChangSubjectName
+		private bool SubjectNameChanged
 		{
 			get
 			{
-				return this._ChangSubjectName;
+				return this._SubjectNameChanged;
 			}
 			set
 			{
-				this._ChangSubjectName = value;
+				this._SubjectNameChanged = value;
 				// Only setting true broadcasts the current SubjectNameObj, and this happens every
 				// time. Setting false only stores the flag.
-				if (this._ChangSubjectName)
+				if (this._SubjectNameChanged)
 				{
 					Messenger.Default.Send<ChangeSubjectNameMessageCommunicator>(new ChangeSubjectNameMessageCommunicator
 					{
@@ -540,7 +539,7 @@ namespace FillBlank.ViewModel
 							this.Proxy.UpdateSubjectName(this.SubjectNameObj);
 							// Setting the flag after the update makes MainViewModel rebuild Dipl
 							// and show the new name.
-							this.ChangSubjectName = true;
+							this.SubjectNameChanged = true;
 						}
 					}, () => this.SubjectNameObj != null && this.SubjectNameObj.Id != 0);
 				}
@@ -562,7 +561,7 @@ namespace FillBlank.ViewModel
 
 		private List<FontFamily> _TTFnames;
 
-		private bool _ChangSubjectName;
+		private bool _SubjectNameChanged;
 
 		private ICommand _UpdateSubjectNameCommand;
 	}
