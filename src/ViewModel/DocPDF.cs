@@ -490,7 +490,7 @@ namespace FillBlank.ViewModel
                     day = _dip.D1.Day.ToString();
                 // Month is 1-based, so 1 maps to index 0 of the genitive month names. Days are
                 // zero-padded to two digits, for example "05 мая 2020 года".
-                month = _months[_dip.D1.Month - 1].ToString();
+                month = _months[_dip.D1.Month - 1];
                 snum = _dip.D1.Year.ToString();
 
                 formFields.SetField("D1", day + " " + month + " " + snum + " года");
@@ -536,7 +536,7 @@ namespace FillBlank.ViewModel
                     day = "0" + _dip.D1.Day;
                 else
                     day = _dip.D1.Day.ToString();
-                month = _months[_dip.D1.Month - 1].ToString();
+                month = _months[_dip.D1.Month - 1];
                 snum = _dip.D1.Year.ToString();
                 formFields.SetField("F2", day + " " + month + " " + snum + " года");
                 formFields.SetField("F3", _dip.D5);
@@ -549,7 +549,7 @@ namespace FillBlank.ViewModel
                     day = "0" + _dip.F6.Day;
                 else
                     day = _dip.F6.Day.ToString();
-                month = _months[_dip.F6.Month - 1].ToString();
+                month = _months[_dip.F6.Month - 1];
                 snum = _dip.F6.Year.ToString();
                 formFields.SetField("F6", day + " " + month + " " + snum + " года");
 
